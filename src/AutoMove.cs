@@ -14,7 +14,7 @@ public class AutoMove : MonoBehaviour
     {
         // Random heading in degrees; the piece then travels along its local right axis.
         rotation = Random.Range(0,360);
-        Vector3 temp = new Vector3(transform.rotation.x, transform.rotation.y, rotation);
+        Vector3 temp = new Vector3(transform.eulerAngles.x, transform.eulerAngles.y, rotation);
         transform.eulerAngles = temp;
 
         // Speed tiers by current score: 0 gives 0.7, 1-5 gives 1.5-2, 6-8 gives 2.5-3, 9-11 gives
